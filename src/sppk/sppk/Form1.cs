@@ -34,16 +34,16 @@ namespace N_sppk
             objProcess.WaitForExit();
             Dispose();
         }
-        private string patch = @"C:/xampp/htdocs/dorranex_DEVEL/PostScript/";
-        private string patch1 = @"C:/xampp/htdocs/dorranex_DEVEL/PostScript/tmp_solvono/";
-        private string patch2 = @"C:/xampp/htdocs/dorranex_DEVEL/PostScript/_sppk/";
+        private string postScriptPath = @"C:/xampp/htdocs/dorranex_DEVEL/PostScript/";
+        private string solvonoPath = @"C:/xampp/htdocs/dorranex_DEVEL/PostScript/tmp_solvono/";
+        private string templatePath = @"C:/xampp/htdocs/dorranex_DEVEL/PostScript/_sppk/";
         public void ObjStreamReader()
         {
             try
             {
                 string line = "";
                 //Pass the file path and file name to the StreamReader constructor
-                using (StreamReader sr = new StreamReader(patch2 + "header.ps"))
+                using (StreamReader sr = new StreamReader(templatePath + "header.ps"))
                 {
                     line = "";
                     while ((line = sr.ReadLine()) != null)
@@ -51,7 +51,7 @@ namespace N_sppk
                         header.Add(line);
                     }
                 }
-                using (StreamReader sr = new StreamReader(patch2 + "fuc.ps"))
+                using (StreamReader sr = new StreamReader(templatePath + "fuc.ps"))
                 {
                     line = "";
                     while ((line = sr.ReadLine()) != null)
@@ -59,7 +59,7 @@ namespace N_sppk
                         fuc.Add(line);
                     }
                 }
-                using (StreamReader sr = new StreamReader(patch2 + "lsppk.ps"))
+                using (StreamReader sr = new StreamReader(templatePath + "lsppk.ps"))
                 {
                     line = "";
                     while ((line = sr.ReadLine()) != null)
@@ -67,7 +67,7 @@ namespace N_sppk
                         lsppk.Add(line);
                     }
                 }
-                using (StreamReader sr = new StreamReader(patch2 + "lsppk2.ps"))
+                using (StreamReader sr = new StreamReader(templatePath + "lsppk2.ps"))
                 {
                     line = "";
                     while ((line = sr.ReadLine()) != null)
@@ -75,7 +75,7 @@ namespace N_sppk
                         lsppk2.Add(line);
                     }
                 }
-                using (StreamReader sr = new StreamReader(patch1 + "agunan.solvono"))
+                using (StreamReader sr = new StreamReader(solvonoPath + "agunan.solvono"))
                 {
                     line = "";
                     while ((line = sr.ReadLine()) != null)
@@ -83,7 +83,7 @@ namespace N_sppk
                         agunan.Add(line);
                     }
                 }
-                using (StreamReader sr = new StreamReader(patch1 + "sppk01.solvono"))
+                using (StreamReader sr = new StreamReader(solvonoPath + "sppk01.solvono"))
                 {
                     line = "";
                     while ((line = sr.ReadLine()) != null)
@@ -91,7 +91,7 @@ namespace N_sppk
                         isppk01.Add(line);
                     }
                 }
-                using (StreamReader sr = new StreamReader(patch1 + "sppk02.solvono"))
+                using (StreamReader sr = new StreamReader(solvonoPath + "sppk02.solvono"))
                 {
                     line = "";
                     while ((line = sr.ReadLine()) != null)
@@ -111,7 +111,7 @@ namespace N_sppk
             try
             {
                 //Pass the filepath and filename to the StreamWriter Constructor
-                using (System.IO.StreamWriter sw = new StreamWriter(patch + "sppk.ps"))
+                using (System.IO.StreamWriter sw = new StreamWriter(postScriptPath + "sppk.ps"))
                 {
                     //Write a line of text
                     for (int i = 0; i < header.Count; i++)
@@ -152,7 +152,7 @@ namespace N_sppk
                         sw.WriteLine(lsppk2.ElementAt(j).ToString());
                     }
                 }
-                using (System.IO.StreamWriter sw1 = new StreamWriter(patch + "sppk.bat"))
+                using (System.IO.StreamWriter sw1 = new StreamWriter(postScriptPath + "sppk.bat"))
                 {
                     string teks = "c:\\xampp\\htdocs\\dorranex_DEVEL\\PostScript\\gs\\gswin32c.exe -Ic:/xampp/htdocs/dorranex_DEVEL/Postscript/gs/ -dBATCH -q -dNOPAUSE -sDEVICE=pdfwrite -sOwnerPassword=OWNER_PASSWORD_PLACEHOLDER   -sOutputFile=C:/xampp/htdocs/dorranex_DEVEL/PostScript/sppk.pdf C:/xampp/htdocs/dorranex_DEVEL/PostScript/sppk.ps";
                     sw1.WriteLine(teks);
